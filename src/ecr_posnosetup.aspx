@@ -1,0 +1,37 @@
+<%@ Page Language="C#" Inherits="ECR_PosNoSetup" EnableEventValidation="false" %>
+<html><head><title>收銀機設定</title></head><body><form id="form1" runat="server">
+<dx:ASPxPanel ID="ASPxPanel1" runat="server"><dx:ASPxHyperLink ID="ASPxHyperLink1" runat="server" Text="回主畫面" NavigateUrl="MainPage.aspx" /></dx:ASPxPanel>
+<dx:ASPxPageControl ID="ASPxPageControl1" runat="server">
+<dx:ASPxGridView ID="ASPxGridView1" runat="server" DataSourceID="edsPOS_ecrdat" KeyFieldName="MsgId"
+ OnCellEditorInitialize="ASPxGridView1_CellEditorInitialize" OnRowValidating="ASPxGridView1_RowValidating"
+ OnInitNewRow="ASPxGridView1_InitNewRow" OnRowInserting="ASPxGridView1_RowInserting" OnRowInserted="ASPxGridView1_RowInserted"
+ OnRowUpdating="ASPxGridView1_RowUpdating" OnRowDeleted="ASPxGridView1_RowDeleted" OnHtmlRowCreated="ASPxGridView1_HtmlRowCreated"
+ OnHtmlDataCellPrepared="ASPxGridView1_HtmlDataCellPrepared" OnHeaderFilterFillItems="ASPxGridView1_HeaderFilterFillItems"
+ OnDetailRowGetButtonVisibility="ASPxGridView1_DetailRowGetButtonVisibility" OnDetailRowExpandedChanged="ASPxGridView1_DetailRowExpandedChanged">
+<Columns>
+<dx:GridViewDataColumn FieldName="ECR_NO" Caption="機號" />
+<dx:GridViewDataColumn FieldName="ECR_FLOOR" Caption="店別">
+<DataItemTemplate><dx:ASPxLabel ID="labNO_STORE" runat="server" /></DataItemTemplate>
+</dx:GridViewDataColumn>
+<dx:GridViewDataColumn FieldName="ECR_OPER" Caption="收銀機類別" />
+<dx:GridViewDataColumn FieldName="VNDRNO" Caption="廠商編號" />
+<dx:GridViewDataColumn FieldName="ECR_PW" Caption="密碼模式">
+<DataItemTemplate><dx:ASPxLabel ID="labECR_PW" runat="server" /></DataItemTemplate>
+</dx:GridViewDataColumn>
+<dx:GridViewDataColumn FieldName="ECR_IP" Caption="IP" />
+<dx:GridViewDataColumn FieldName="ECR_MEMO" Caption="備註" />
+<dx:GridViewDataColumn FieldName="ECR_VER" Caption="版本" />
+<dx:GridViewDataColumn FieldName="CREATE_ID" Caption="建立人員" />
+</Columns>
+</dx:ASPxGridView>
+</dx:ASPxPageControl>
+<asp:EntityDataSource ID="edsPOS_ecrdat" runat="server" EntitySetName="POS_ecrdat" EnableInsert="true" EnableUpdate="true" EnableDelete="true" />
+<asp:EntityDataSource ID="edsSYS_passwdoper" runat="server" EntitySetName="SYS_passwdoper" />
+<asp:EntityDataSource ID="edsSYS_vndrdat" runat="server" EntitySetName="SYS_vndrdat" />
+<asp:EntityDataSource ID="edsPOS_foodfoundation" runat="server" EntitySetName="POS_foodfoundation" EnableUpdate="true" Where="it.ECR_NO = @ECR_NO">
+<WhereParameters><asp:Parameter Name="ECR_NO" Type="String" /></WhereParameters>
+</asp:EntityDataSource>
+<asp:EntityDataSource ID="edsSYS_YNflag" runat="server" EntitySetName="SYS_YNflag" />
+<asp:EntityDataSource ID="edsPOS_storedat" runat="server" EntitySetName="POS_storedat" />
+<asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:dbo %>" ProviderName="<%$ ConnectionStrings:dbo.ProviderName %>" />
+</form></body></html>
