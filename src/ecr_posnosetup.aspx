@@ -9,14 +9,21 @@
  OnHtmlDataCellPrepared="ASPxGridView1_HtmlDataCellPrepared" OnHeaderFilterFillItems="ASPxGridView1_HeaderFilterFillItems"
  OnDetailRowGetButtonVisibility="ASPxGridView1_DetailRowGetButtonVisibility" OnDetailRowExpandedChanged="ASPxGridView1_DetailRowExpandedChanged">
 <Columns>
+<dx:GridViewCommandColumn ShowNewButton="true" ShowEditButton="true" ShowDeleteButton="true" />
 <dx:GridViewDataColumn FieldName="ECR_NO" Caption="機號" />
 <dx:GridViewDataColumn FieldName="ECR_FLOOR" Caption="店別">
 <DataItemTemplate><dx:ASPxLabel ID="labNO_STORE" runat="server" /></DataItemTemplate>
+<EditItemTemplate><dx:ASPxComboBox ID="cbNO_STORE" runat="server" DataSourceID="edsPOS_storedat" TextField="NM_STORE" ValueField="NO_STORE" Value='<%# Bind("ECR_FLOOR") %>' /></EditItemTemplate>
 </dx:GridViewDataColumn>
-<dx:GridViewDataColumn FieldName="ECR_OPER" Caption="收銀機類別" />
-<dx:GridViewDataColumn FieldName="VNDRNO" Caption="廠商編號" />
+<dx:GridViewDataColumn FieldName="ECR_OPER" Caption="收銀機類別">
+<EditItemTemplate><dx:ASPxComboBox ID="cbECR_OPER" runat="server" Value='<%# Bind("ECR_OPER") %>'><asp:ListItem>公共台</asp:ListItem><asp:ListItem>專櫃自收銀</asp:ListItem><asp:ListItem>美食餐廳</asp:ListItem></dx:ASPxComboBox></EditItemTemplate>
+</dx:GridViewDataColumn>
+<dx:GridViewDataColumn FieldName="VNDRNO" Caption="廠商編號">
+<EditItemTemplate><dx:ASPxComboBox ID="cbVNDRNO" runat="server" DataSourceID="edsSYS_vndrdat" TextField="VNDRNAME" ValueField="VNDRNO" AppendDataBoundItems="true" Value='<%# Bind("VNDRNO") %>'><asp:ListItem /></dx:ASPxComboBox></EditItemTemplate>
+</dx:GridViewDataColumn>
 <dx:GridViewDataColumn FieldName="ECR_PW" Caption="密碼模式">
 <DataItemTemplate><dx:ASPxLabel ID="labECR_PW" runat="server" /></DataItemTemplate>
+<EditItemTemplate><dx:ASPxComboBox ID="cbECR_PW" runat="server" DataSourceID="edsSYS_passwdoper" TextField="NAME" ValueField="ID" Value='<%# Bind("ECR_PW") %>' /></EditItemTemplate>
 </dx:GridViewDataColumn>
 <dx:GridViewDataColumn FieldName="ECR_IP" Caption="IP" />
 <dx:GridViewDataColumn FieldName="ECR_MEMO" Caption="備註" />

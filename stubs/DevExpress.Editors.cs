@@ -30,8 +30,8 @@ namespace DevExpress.Web.ASPxEditors
         // Read-only renders it disabled: the browser then posts nothing and the bound value stays.
         public bool ReadOnly
         {
-            get { return !Enabled; }
-            set { Enabled = !value; }
+            get { return Attributes["disabled"] != null; }
+            set { Attributes["disabled"] = value ? "disabled" : null; }
         }
 
         public string TextField
