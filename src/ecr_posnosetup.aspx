@@ -13,29 +13,44 @@
 <dx:GridViewDataColumn FieldName="ECR_NO" Caption="機號" />
 <dx:GridViewDataColumn FieldName="ECR_FLOOR" Caption="店別">
 <DataItemTemplate><dx:ASPxLabel ID="labNO_STORE" runat="server" /></DataItemTemplate>
-<EditItemTemplate><dx:ASPxComboBox ID="cbNO_STORE" runat="server" DataSourceID="edsPOS_storedat" TextField="NM_STORE" ValueField="NO_STORE" Value='<%# Bind("ECR_FLOOR") %>' /></EditItemTemplate>
+<EditItemTemplate><dx:ASPxComboBox ID="cbNO_STORE" runat="server" DataSourceID="edsPOS_storedat" DataTextField="NM_STORE" DataValueField="NO_STORE" Value='<%# Bind("ECR_FLOOR") %>' /></EditItemTemplate>
 </dx:GridViewDataColumn>
 <dx:GridViewDataColumn FieldName="ECR_OPER" Caption="收銀機類別">
 <EditItemTemplate><dx:ASPxComboBox ID="cbECR_OPER" runat="server" Value='<%# Bind("ECR_OPER") %>'><asp:ListItem>公共台</asp:ListItem><asp:ListItem>專櫃自收銀</asp:ListItem><asp:ListItem>美食餐廳</asp:ListItem></dx:ASPxComboBox></EditItemTemplate>
 </dx:GridViewDataColumn>
 <dx:GridViewDataColumn FieldName="VNDRNO" Caption="廠商編號">
-<EditItemTemplate><dx:ASPxComboBox ID="cbVNDRNO" runat="server" DataSourceID="edsSYS_vndrdat" TextField="VNDRNAME" ValueField="VNDRNO" AppendDataBoundItems="true" Value='<%# Bind("VNDRNO") %>'><asp:ListItem /></dx:ASPxComboBox></EditItemTemplate>
+<EditItemTemplate><dx:ASPxComboBox ID="cbVNDRNO" runat="server" DataSourceID="edsSYS_vndrdat" DataTextField="VNDRNAME" DataValueField="VNDRNO" AppendDataBoundItems="true" Value='<%# Bind("VNDRNO") %>'><asp:ListItem /></dx:ASPxComboBox></EditItemTemplate>
 </dx:GridViewDataColumn>
 <dx:GridViewDataColumn FieldName="ECR_PW" Caption="密碼模式">
 <DataItemTemplate><dx:ASPxLabel ID="labECR_PW" runat="server" /></DataItemTemplate>
-<EditItemTemplate><dx:ASPxComboBox ID="cbECR_PW" runat="server" DataSourceID="edsSYS_passwdoper" TextField="NAME" ValueField="ID" Value='<%# Bind("ECR_PW") %>' /></EditItemTemplate>
+<EditItemTemplate><dx:ASPxComboBox ID="cbECR_PW" runat="server" DataSourceID="edsSYS_passwdoper" DataTextField="NAME" DataValueField="ID" Value='<%# Bind("ECR_PW") %>' /></EditItemTemplate>
 </dx:GridViewDataColumn>
-<dx:GridViewDataColumn FieldName="ECR_IP" Caption="IP" />
 <dx:GridViewDataColumn FieldName="ECR_MEMO" Caption="備註" />
-<dx:GridViewDataColumn FieldName="ECR_VER" Caption="版本" />
-<dx:GridViewDataColumn FieldName="CREATE_ID" Caption="建立人員" />
+</Columns>
+<Templates><DetailRow>
+<dx:ASPxGridView ID="ASPxGridView2" runat="server" DataSourceID="edsPOS_foodfoundation" KeyFieldName="MsgId"
+ OnHtmlDataCellPrepared="ASPxGridView2_HtmlDataCellPrepared" OnRowValidating="ASPxGridView2_RowValidating">
+<Columns>
+<dx:GridViewCommandColumn ShowEditButton="true" />
+<dx:GridViewDataColumn FieldName="YN_TABLENUM" Caption="桌號">
+<DataItemTemplate><dx:ASPxLabel ID="labYN_TABLENUM" runat="server" /></DataItemTemplate>
+</dx:GridViewDataColumn>
+<dx:GridViewDataColumn FieldName="YN_BUYTYPE" Caption="內用外帶">
+<DataItemTemplate><dx:ASPxLabel ID="labYN_BUYTYPE" runat="server" /></DataItemTemplate>
+</dx:GridViewDataColumn>
+<dx:GridViewDataColumn FieldName="YN_PRN" Caption="列印">
+<DataItemTemplate><dx:ASPxLabel ID="labYN_PRN" runat="server" /></DataItemTemplate>
+</dx:GridViewDataColumn>
+<dx:GridViewDataColumn FieldName="PRNPAGES" Caption="列印份數" />
 </Columns>
 </dx:ASPxGridView>
+</DetailRow></Templates>
+</dx:ASPxGridView>
 </dx:ASPxPageControl>
-<asp:EntityDataSource ID="edsPOS_ecrdat" runat="server" EntitySetName="POS_ecrdat" EnableInsert="true" EnableUpdate="true" EnableDelete="true" />
+<asp:EntityDataSource ID="edsPOS_ecrdat" runat="server" EntitySetName="POS_ecrdat" />
 <asp:EntityDataSource ID="edsSYS_passwdoper" runat="server" EntitySetName="SYS_passwdoper" />
 <asp:EntityDataSource ID="edsSYS_vndrdat" runat="server" EntitySetName="SYS_vndrdat" />
-<asp:EntityDataSource ID="edsPOS_foodfoundation" runat="server" EntitySetName="POS_foodfoundation" EnableUpdate="true" Where="it.ECR_NO = @ECR_NO">
+<asp:EntityDataSource ID="edsPOS_foodfoundation" runat="server" EntitySetName="POS_foodfoundation" Where="it.ECR_NO = @ECR_NO">
 <WhereParameters><asp:Parameter Name="ECR_NO" Type="String" /></WhereParameters>
 </asp:EntityDataSource>
 <asp:EntityDataSource ID="edsSYS_YNflag" runat="server" EntitySetName="SYS_YNflag" />

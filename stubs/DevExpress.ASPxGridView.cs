@@ -1,6 +1,5 @@
-// Stand-in for DevExpress's ASPxGridView (no package of DevExpress is served here): binds its data source, renders
-// its rows with their templates in a plain HTML table, edits them through the data source, and raises the events
-// that the page handles. Its links post back "new", "edit:i", "update", "cancel" or "delete:i".
+// Stand-in for DevExpress's ASPxGridView (no package of DevExpress is served here): shows, edits and filters the rows of
+// its data source and raises the page's events. Its links post "edit:i" (-2 new, -1 cancel), "update", "delete:i", "detail:i".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,51 +19,26 @@ public enum GridViewRowType { Data }
 
 public enum GridViewDetailRowButtonState { Hidden, Visible }
 
-public class ASPxGridViewEditorEventArgs : EventArgs
-{
-    public GridViewDataColumn Column;
-    public IEditor Editor;
-}
+public class ASPxGridViewEditorEventArgs : EventArgs { public GridViewDataColumn Column; public IEditor Editor; }
 
-public class ASPxGridViewTableRowEventArgs : EventArgs
-{
-    public GridViewRowType RowType;
-    public TableRow Row;
-    public int VisibleIndex;
-}
+public class ASPxGridViewTableRowEventArgs : EventArgs { public GridViewRowType RowType; public TableRow Row; }
 
-public class ASPxGridViewTableDataCellEventArgs : EventArgs
-{
-    public GridViewDataColumn DataColumn;
-    public int VisibleIndex;
-    public object CellValue;
-}
+public class ASPxGridViewTableDataCellEventArgs : EventArgs { public GridViewDataColumn DataColumn; public int VisibleIndex; public object CellValue; }
 
-public class ASPxGridViewDetailRowButtonEventArgs : EventArgs
-{
-    public int VisibleIndex;
-    public GridViewDetailRowButtonState ButtonState;
-}
+public class ASPxGridViewDetailRowButtonEventArgs : EventArgs { public int VisibleIndex; public GridViewDetailRowButtonState ButtonState; }
 
-public class ASPxGridViewDetailRowEventArgs : EventArgs
-{
-    public int VisibleIndex;
-}
+public class ASPxGridViewDetailRowEventArgs : EventArgs { public int VisibleIndex; }
 
-public class FilterValue
-{
-    public string DisplayText, Value, Query;
-}
+public class FilterValue { public string DisplayText, Query; }
 
 public class ASPxGridViewHeaderFilterEventArgs : EventArgs
 {
     public GridViewDataColumn Column;
-    public List<FilterValue> Values = new List<FilterValue>();
+    public List<FilterValue> Values = new();
 
     public void AddShowAll() => AddValue("(All)", "", "");
 
-    public void AddValue(string displayText, string value, string query) =>
-        Values.Add(new FilterValue { DisplayText = displayText, Value = value, Query = query });
+    public void AddValue(string displayText, string value, string query) => Values.Add(new FilterValue { DisplayText = displayText, Query = query });
 }
 
 public class GridViewColumn
@@ -83,7 +57,6 @@ public class GridViewDataColumn : GridViewColumn
 {
     public string FieldName { get; set; }
 
-    [TemplateContainer(typeof(GridViewRowContainer))]
     public ITemplate DataItemTemplate { get; set; }
 
     [TemplateContainer(typeof(GridViewRowContainer), BindingDirection.TwoWay)]
@@ -95,10 +68,14 @@ public class GridViewColumnCollection : List<GridViewColumn>
     public GridViewColumn this[string fieldName] => Find(c => (c as GridViewDataColumn)?.FieldName == fieldName);
 }
 
-// The container of a row's templates, one control per data column in Cells.
+public class GridViewTemplates
+{
+    public ITemplate DetailRow { get; set; }
+}
+
 public class GridViewRowContainer : Control, IDataItemContainer, INamingContainer
 {
-    public readonly Dictionary<GridViewColumn, Control> Cells = new Dictionary<GridViewColumn, Control>();
+    public readonly Dictionary<GridViewColumn, Control> Cells = new();
     public object DataItem { get; set; }
     public int DataItemIndex { get; set; }
     public int DisplayIndex => DataItemIndex;
@@ -107,15 +84,15 @@ public class GridViewRowContainer : Control, IDataItemContainer, INamingContaine
 [ParseChildren(true)]
 public class ASPxGridView : Control, INamingContainer, IPostBackEventHandler
 {
-    List<GridViewRowContainer> items = new List<GridViewRowContainer>();
-    GridViewRowContainer edit;
+    List<GridViewRowContainer> items = new();
+    GridViewRowContainer edit, detail;
     DataView rows;
     string error;
-    bool built;
 
     public string DataSourceID { get; set; }
     public string KeyFieldName { get; set; }
-    public GridViewColumnCollection Columns { get; } = new GridViewColumnCollection();
+    public GridViewColumnCollection Columns { get; } = new();
+    public GridViewTemplates Templates { get; } = new();
 
     public event EventHandler<ASPxGridViewEditorEventArgs> CellEditorInitialize;
     public event EventHandler<ASPxDataValidationEventArgs> RowValidating;
@@ -130,7 +107,19 @@ public class ASPxGridView : Control, INamingContainer, IPostBackEventHandler
     public event EventHandler<ASPxGridViewDetailRowEventArgs> DetailRowExpandedChanged;
     public event EventHandler<ASPxGridViewHeaderFilterEventArgs> HeaderFilterFillItems;
 
+    // The row in edit (-2 a new one) and the row whose detail is shown; a change drops the controls of both.
     int State(string key) => (int?)ViewState[key] ?? -1;
+    int EditIndex => State("EditIndex");
+    int Expanded => State("Expanded");
+    string Filter => (string)ViewState["Filter"] ?? "";
+
+    void Set(string key, int value)
+    {
+        ViewState[key] = value;
+        Controls.Remove(edit);
+        Controls.Remove(detail);
+        edit = detail = null;
+    }
 
     public int FocusedRowIndex
     {
@@ -138,23 +127,9 @@ public class ASPxGridView : Control, INamingContainer, IPostBackEventHandler
         set => ViewState["FocusedRowIndex"] = value;
     }
 
-    // The visible index of the row in edit, -2 for a new row, -1 for none; a change drops the edit row's controls.
-    int EditIndex
-    {
-        get => State("EditIndex");
-        set
-        {
-            ViewState["EditIndex"] = value;
-            Controls.Remove(edit);
-            edit = null;
-        }
-    }
-
     public bool IsNewRowEditing => EditIndex == -2;
 
     IEnumerable<GridViewDataColumn> DataColumns => Columns.OfType<GridViewDataColumn>();
-
-    void Raise<T>(EventHandler<T> handler, T e) => handler?.Invoke(this, e);
 
     DataSourceView View()
     {
@@ -166,23 +141,15 @@ public class ASPxGridView : Control, INamingContainer, IPostBackEventHandler
 
     public object GetRowValues(int visibleIndex, string fieldName) => rows[visibleIndex][fieldName];
 
-    public Control FindRowCellTemplateControl(int visibleIndex, GridViewDataColumn column, string id) =>
-        items[visibleIndex].Cells[column].FindControl(id);
+    public Control FindRowCellTemplateControl(int visibleIndex, GridViewDataColumn column, string id) => items[visibleIndex].FindControl(id);
 
-    public Control FindEditRowCellTemplateControl(GridViewDataColumn column, string id) => edit.Cells[column].FindControl(id);
+    public Control FindEditRowCellTemplateControl(GridViewDataColumn column, string id) => edit.FindControl(id);
 
-    // Built before the page's Load, so that the edit row's editors are there to take what was posted.
+    // Built before the page's Load too, for the page to find the detail row, and the edit row to take what was posted.
     protected override void OnInit(EventArgs e)
     {
         base.OnInit(e);
         Page.PreLoad += delegate { Build(); };
-    }
-
-    protected override void OnLoad(EventArgs e)
-    {
-        base.OnLoad(e);
-        if (!built)
-            Build();
     }
 
     protected override void OnPreRender(EventArgs e)
@@ -193,46 +160,44 @@ public class ASPxGridView : Control, INamingContainer, IPostBackEventHandler
 
     public override void DataBind() => Build();
 
-    // Selects the rows and makes a container for each, with its templates bound; the edit row's stays while it edits.
     void Build()
     {
-        built = true;
         View().Select(DataSourceSelectArguments.Empty, data => rows = (DataView)data ?? new DataView(new DataTable()));
+        rows.RowFilter = Filter;
+        if (detail == null && Expanded >= 0)
+        {
+            Templates.DetailRow.InstantiateIn(detail = new GridViewRowContainer { ID = "detail" });
+            Controls.AddAt(0, detail);
+        }
         if (edit == null && EditIndex != -1)
         {
             DataTable blank = rows.Table.Clone();
             blank.Rows.Add(blank.NewRow());
             edit = Row(IsNewRowEditing ? blank.DefaultView[0] : rows[EditIndex], EditIndex, true);
-            foreach (KeyValuePair<GridViewColumn, Control> cell in edit.Cells)
+            foreach (GridViewDataColumn column in DataColumns)
             {
-                IEditor editor = cell.Value.Controls.OfType<IEditor>().FirstOrDefault();
+                IEditor editor = edit.Cells[column].Controls.OfType<IEditor>().FirstOrDefault();
                 if (editor != null)
-                    Raise(CellEditorInitialize, new ASPxGridViewEditorEventArgs { Column = (GridViewDataColumn)cell.Key, Editor = editor });
+                    CellEditorInitialize?.Invoke(this, new ASPxGridViewEditorEventArgs { Column = column, Editor = editor });
             }
         }
-        foreach (Control item in items)
-            Controls.Remove(item);
+        items.ForEach(Controls.Remove);
         items = Enumerable.Range(0, rows.Count).Select(i => Row(rows[i], i, false)).ToList();
     }
 
     GridViewRowContainer Row(DataRowView item, int index, bool editing)
     {
-        GridViewRowContainer row = new GridViewRowContainer { DataItem = item, DataItemIndex = index, EnableViewState = false };
-        if (editing)
-            row.ID = "edit";
+        GridViewRowContainer row = new() { ID = editing ? "edit" : null, DataItem = item, DataItemIndex = index, EnableViewState = false };
         Controls.Add(row);
         foreach (GridViewDataColumn column in DataColumns)
         {
-            Control cell = row.Cells[column] = new PlaceHolder();
-            row.Controls.Add(cell);
+            row.Controls.Add(row.Cells[column] = new PlaceHolder());
             ITemplate template = editing ? column.EditItemTemplate : column.DataItemTemplate;
             string text = Convert.ToString(item[column.FieldName]);
             if (template != null)
-                template.InstantiateIn(cell);
-            else if (editing)
-                cell.Controls.Add(new ASPxTextBox { ID = column.FieldName, Text = text });
+                template.InstantiateIn(row.Cells[column]);
             else
-                cell.Controls.Add(new LiteralControl(HttpUtility.HtmlEncode(text)));
+                row.Cells[column].Controls.Add(editing ? new ASPxTextBox { ID = column.FieldName, Text = text } : new LiteralControl(HttpUtility.HtmlEncode(text)));
         }
         row.DataBind();
         return row;
@@ -240,52 +205,51 @@ public class ASPxGridView : Control, INamingContainer, IPostBackEventHandler
 
     OrderedDictionary Keys(int index) => new OrderedDictionary { { KeyFieldName, rows[index][KeyFieldName] } };
 
-    static bool Done(int affected, Exception exception) => false;
-
     public void RaisePostBackEvent(string eventArgument)
     {
-        string[] command = eventArgument.Split(':');
-        int index = command.Length > 1 ? int.Parse(command[1]) : -1;
-        switch (command[0])
+        string command = eventArgument.Split(':')[0], value = eventArgument.Substring(command.Length).TrimStart(':');
+        int.TryParse(value, out int index);
+        if (command == "edit")
         {
-            case "new":
-                EditIndex = -2;
-                Build();
-                ASPxDataInitNewRowEventArgs init = new ASPxDataInitNewRowEventArgs { NewValues = new OrderedDictionary() };
-                Raise(InitNewRow, init);
-                foreach (DictionaryEntry value in init.NewValues)
-                    if (edit.FindControl((string)value.Key) is ASPxTextBox box)
-                        box.Text = Convert.ToString(value.Value);
-                break;
-            case "edit":
-                EditIndex = index;
-                break;
-            case "cancel":
-                EditIndex = -1;
-                break;
-            case "update":
-                Update();
-                break;
-            case "delete":
-                FocusedRowIndex = index;
-                View().Delete(Keys(index), null, Done);
-                Raise(RowDeleted, new ASPxDataDeletedEventArgs());
-                break;
+            Set("EditIndex", index);
+            if (!IsNewRowEditing)
+                return;
+            Build();
+            InitNewRow?.Invoke(this, new ASPxDataInitNewRowEventArgs { NewValues = new OrderedDictionary() });
+        }
+        else if (command == "update")
+            Update();
+        else if (command == "delete")
+        {
+            FocusedRowIndex = index;
+            View().Delete(Keys(index), null, (affected, exception) => false);
+            RowDeleted?.Invoke(this, new ASPxDataDeletedEventArgs());
+        }
+        else if (command == "detail")
+        {
+            Set("Expanded", index == Expanded ? -1 : index);
+            Build();
+            DetailRowExpandedChanged?.Invoke(this, new ASPxGridViewDetailRowEventArgs { VisibleIndex = index });
+        }
+        else if (command == "filter")
+        {
+            ViewState["Filter"] = value;
+            Set("EditIndex", -1);
+            Set("Expanded", -1);
         }
     }
 
-    // The values of the edit row's editors and two-way templates are checked, then inserted or updated.
     void Update()
     {
-        OrderedDictionary values = new OrderedDictionary();
+        OrderedDictionary values = new();
         foreach (GridViewDataColumn column in DataColumns)
             if (column.EditItemTemplate == null)
                 values[column.FieldName] = ((ASPxTextBox)edit.FindControl(column.FieldName)).Text;
             else
                 foreach (DictionaryEntry value in column.EditItemTemplate.ExtractValues(edit.Cells[column]))
                     values[value.Key] = value.Value;
-        ASPxDataValidationEventArgs check = new ASPxDataValidationEventArgs { NewValues = values };
-        Raise(RowValidating, check);
+        ASPxDataValidationEventArgs check = new() { NewValues = values };
+        RowValidating?.Invoke(this, check);
         if (check.RowError != null || check.Errors.Count > 0)
         {
             error = check.RowError + " " + string.Join(" ", check.Errors.Values);
@@ -293,43 +257,47 @@ public class ASPxGridView : Control, INamingContainer, IPostBackEventHandler
         }
         if (IsNewRowEditing)
         {
-            Raise(RowInserting, new ASPxDataInsertingEventArgs { NewValues = values });
-            View().Insert(values, Done);
-            Raise(RowInserted, new ASPxDataInsertedEventArgs { NewValues = values });
+            RowInserting?.Invoke(this, new ASPxDataInsertingEventArgs { NewValues = values });
+            View().Insert(values, (affected, exception) => false);
+            RowInserted?.Invoke(this, new ASPxDataInsertedEventArgs { NewValues = values });
         }
         else
         {
-            Raise(RowUpdating, new ASPxDataUpdatingEventArgs { NewValues = values });
-            View().Update(Keys(EditIndex), values, null, Done);
+            RowUpdating?.Invoke(this, new ASPxDataUpdatingEventArgs { NewValues = values });
+            View().Update(Keys(EditIndex), values, null, (affected, exception) => false);
         }
-        EditIndex = -1;
+        Set("EditIndex", -1);
     }
 
-    void Link(HtmlTextWriter writer, string text, string argument) =>
-        writer.Write("<a href=\"{0}\">{1}</a> ", Page.ClientScript.GetPostBackClientHyperlink(this, argument), text);
+    string Link(bool shown, string text, string argument) =>
+        shown ? "<a href=\"" + Page.ClientScript.GetPostBackClientHyperlink(this, argument) + "\">" + text + "</a> " : "";
 
-    // One cell a column; a command column's cell holds the links that the command column shows.
-    void Cells(HtmlTextWriter writer, Action<GridViewDataColumn> data, Action<GridViewCommandColumn> commands)
+    void Cells(HtmlTextWriter writer, string first, Action<GridViewDataColumn> data, Func<GridViewCommandColumn, string> links)
     {
+        writer.Write("<td>" + first + "</td>");
         foreach (GridViewColumn column in Columns)
         {
             writer.Write("<td>");
             if (column is GridViewDataColumn dataColumn)
                 data(dataColumn);
             else
-                commands((GridViewCommandColumn)column);
+                writer.Write(links((GridViewCommandColumn)column));
             writer.Write("</td>");
         }
     }
 
     protected override void Render(HtmlTextWriter writer)
     {
-        writer.Write("<table border=\"1\"><tr>");
+        writer.Write("<table border=\"1\"><tr><th></th>");
         foreach (GridViewColumn column in Columns)
         {
-            writer.Write("<th>" + column.Caption);
-            if ((column as GridViewCommandColumn)?.ShowNewButton == true)
-                Link(writer, "新增", "new");
+            writer.Write("<th>" + column.Caption + Link((column as GridViewCommandColumn)?.ShowNewButton == true, "新增", "edit:-2"));
+            ASPxGridViewHeaderFilterEventArgs filter = new() { Column = column as GridViewDataColumn };
+            if (filter.Column != null)
+                HeaderFilterFillItems?.Invoke(this, filter);
+            if (filter.Values.Count > 0)
+                writer.Write("<select onchange=\"__doPostBack('" + UniqueID + "', 'filter:' + this.value)\">" + string.Concat(filter.Values.Select(v =>
+                    "<option value=\"" + HttpUtility.HtmlAttributeEncode(v.Query) + (v.Query == Filter ? "\" selected>" : "\">") + v.DisplayText + "</option>")) + "</select>");
             writer.Write("</th>");
         }
         writer.Write("</tr>");
@@ -339,25 +307,27 @@ public class ASPxGridView : Control, INamingContainer, IPostBackEventHandler
         {
             int i = row.DataItemIndex;
             if (i == EditIndex)
-            {
                 RenderEdit(writer);
-                continue;
+            else
+            {
+                ASPxGridViewTableRowEventArgs created = new() { RowType = GridViewRowType.Data, Row = new TableRow() };
+                HtmlRowCreated?.Invoke(this, created);
+                ASPxGridViewDetailRowButtonEventArgs button = new() { VisibleIndex = i };
+                DetailRowGetButtonVisibility?.Invoke(this, button);
+                created.Row.RenderBeginTag(writer);
+                Cells(writer, Link(button.ButtonState == GridViewDetailRowButtonState.Visible, i == Expanded ? "-" : "+", "detail:" + i), column =>
+                {
+                    HtmlDataCellPrepared?.Invoke(this, new ASPxGridViewTableDataCellEventArgs { DataColumn = column, VisibleIndex = i, CellValue = rows[i][column.FieldName] });
+                    row.Cells[column].RenderControl(writer);
+                }, commands => Link(commands.ShowEditButton, "修改", "edit:" + i) + Link(commands.ShowDeleteButton, "刪除", "delete:" + i));
+                created.Row.RenderEndTag(writer);
             }
-            ASPxGridViewTableRowEventArgs created = new ASPxGridViewTableRowEventArgs { RowType = GridViewRowType.Data, Row = new TableRow(), VisibleIndex = i };
-            Raise(HtmlRowCreated, created);
-            created.Row.RenderBeginTag(writer);
-            Cells(writer, column =>
+            if (i == Expanded)
             {
-                Raise(HtmlDataCellPrepared, new ASPxGridViewTableDataCellEventArgs { DataColumn = column, VisibleIndex = i, CellValue = rows[i][column.FieldName] });
-                row.Cells[column].RenderControl(writer);
-            }, commands =>
-            {
-                if (commands.ShowEditButton)
-                    Link(writer, "修改", "edit:" + i);
-                if (commands.ShowDeleteButton)
-                    Link(writer, "刪除", "delete:" + i);
-            });
-            created.Row.RenderEndTag(writer);
+                writer.Write("<tr><td colspan=\"99\">");
+                detail.RenderControl(writer);
+                writer.Write("</td></tr>");
+            }
         }
         writer.Write("</table>");
     }
@@ -365,11 +335,7 @@ public class ASPxGridView : Control, INamingContainer, IPostBackEventHandler
     void RenderEdit(HtmlTextWriter writer)
     {
         writer.Write("<tr>");
-        Cells(writer, column => edit.Cells[column].RenderControl(writer), commands =>
-        {
-            Link(writer, "更新", "update");
-            Link(writer, "取消", "cancel");
-        });
+        Cells(writer, "", column => edit.Cells[column].RenderControl(writer), commands => Link(true, "更新", "update") + Link(true, "取消", "edit:-1"));
         writer.Write("</tr>");
         if (error != null)
             writer.Write("<tr><td colspan=\"99\">" + HttpUtility.HtmlEncode(error) + "</td></tr>");

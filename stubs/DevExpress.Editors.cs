@@ -1,7 +1,11 @@
-// Stand-in for DevExpress's ASPx editors, panel and page control (no package of DevExpress is served here):
-// the members that the page and its markup use, on ASP.NET's own controls.
+// Stand-in for DevExpress's editors, panel, page control and data event arguments (no package of DevExpress is served
+// here): the members that the page and its markup use, on ASP.NET's own controls.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Drawing;
 using System.Web.UI.WebControls;
+using DevExpress.Web.ASPxGridView;
 
 namespace DevExpress.Web.ASPxEditors
 {
@@ -18,52 +22,32 @@ namespace DevExpress.Web.ASPxEditors
 
     public class ASPxTextBox : TextBox, IEditor { }
 
-    public class ListEditItem
-    {
-        public object Value;
-    }
+    public class ListEditItem { public object Value; }
 
     public class ASPxComboBox : DropDownList, IEditor
     {
         object value;
 
-        // Read-only renders it disabled: the browser then posts nothing and the bound value stays.
+        // Disabled, as Mono renders no such attribute for Enabled: nothing is posted and the bound value stays.
         public bool ReadOnly
         {
-            get { return Attributes["disabled"] != null; }
-            set { Attributes["disabled"] = value ? "disabled" : null; }
+            get => Attributes["disabled"] != null;
+            set => Attributes["disabled"] = value ? "disabled" : null;
         }
 
-        public string TextField
-        {
-            get { return DataTextField; }
-            set { DataTextField = value; }
-        }
+        public new ListEditItem SelectedItem => SelectedIndex < 0 ? null : new ListEditItem { Value = SelectedValue };
 
-        public string ValueField
-        {
-            get { return DataValueField; }
-            set { DataValueField = value; }
-        }
-
-        // Set by Bind() before the items are bound, so it is selected once they are.
+        // Set by Bind() before the items are bound, chosen once they are.
         public object Value
         {
-            get { return SelectedValue; }
-            set { this.value = value; }
-        }
-
-        public new ListEditItem SelectedItem
-        {
-            get { return SelectedIndex < 0 ? null : new ListEditItem { Value = SelectedValue }; }
+            get => SelectedValue;
+            set => this.value = value;
         }
 
         public override void DataBind()
         {
             base.DataBind();
-            ListItem item = Items.FindByValue(System.Convert.ToString(value));
-            if (item != null)
-                SelectedIndex = Items.IndexOf(item);
+            SelectedIndex = Items.IndexOf(Items.FindByValue(Convert.ToString(value)));
         }
     }
 }
@@ -81,6 +65,30 @@ namespace DevExpress.Web.ASPxTabControl
 
 namespace DevExpress.Web.ASPxNavBar
 {
-    // Only so that the page's "using DevExpress.Web.ASPxNavBar" compiles.
+    // Only for the page's "using DevExpress.Web.ASPxNavBar".
     public class ASPxNavBar : Panel { }
+}
+
+namespace DevExpress.Web.Data
+{
+    public class ASPxDataEventArgs : EventArgs
+    {
+        public OrderedDictionary NewValues;
+    }
+
+    public class ASPxDataInitNewRowEventArgs : ASPxDataEventArgs { }
+
+    public class ASPxDataInsertingEventArgs : ASPxDataEventArgs { }
+
+    public class ASPxDataInsertedEventArgs : ASPxDataEventArgs { }
+
+    public class ASPxDataUpdatingEventArgs : ASPxDataEventArgs { }
+
+    public class ASPxDataDeletedEventArgs : EventArgs { }
+
+    public class ASPxDataValidationEventArgs : ASPxDataEventArgs
+    {
+        public Dictionary<GridViewColumn, string> Errors = new();
+        public string RowError;
+    }
 }

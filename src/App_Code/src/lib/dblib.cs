@@ -1,10 +1,8 @@
-using System;
 using System.Configuration;
 using System.Data.Common;
 
 namespace dblib
 {
-    // 店別名稱
     public class cPOS_NM_STORE
     {
         public string MsgId;
@@ -13,20 +11,11 @@ namespace dblib
         public string KEY_TEXT;
     }
 
-    // 資料庫: the connection string "dbo" of web.config, its arguments passed as @p0, @p1, ...
+    // 資料庫: web.config 的連線 "dbo"
     public class db
     {
-        public static object Scalar(string sql, params object[] args)
-        {
-            return Run(sql, args, delegate(DbCommand command) { return command.ExecuteScalar(); });
-        }
-
-        public static int Exec(string sql, params object[] args)
-        {
-            return (int)Run(sql, args, delegate(DbCommand command) { return command.ExecuteNonQuery(); });
-        }
-
-        static object Run(string sql, object[] args, Func<DbCommand, object> work)
+        // 執行 sql, 參數為 @p0, @p1, ...; 傳回第一列第一欄, 無則 null
+        public static object Execute(string sql, params object[] args)
         {
             ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["dbo"];
             using (DbConnection connection = DbProviderFactories.GetFactory(settings.ProviderName).CreateConnection())
@@ -42,7 +31,7 @@ namespace dblib
                     parameter.Value = args[i];
                     command.Parameters.Add(parameter);
                 }
-                return work(command);
+                return command.ExecuteScalar();
             }
         }
     }
