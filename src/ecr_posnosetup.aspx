@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="ECR_PosNoSetup" EnableEventValidation="false" %>
+<%@ Page Language="C#" Inherits="ECR_PosNoSetup" %>
 <html><head><title>收銀機設定</title></head><body><form id="form1" runat="server">
 <dx:ASPxPanel ID="ASPxPanel1" runat="server"><dx:ASPxHyperLink ID="ASPxHyperLink1" runat="server" Text="回主畫面" NavigateUrl="MainPage.aspx" /></dx:ASPxPanel>
 <dx:ASPxPageControl ID="ASPxPageControl1" runat="server">

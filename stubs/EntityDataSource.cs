@@ -29,7 +29,12 @@ public class EntityDataSource : SqlDataSource
     {
         readonly EntityDataSource owner;
 
-        public View(EntityDataSource owner, string name) : base(owner, name, HttpContext.Current) => this.owner = owner;
+        // Mono's LoadViewState needs the where parameters made.
+        public View(EntityDataSource owner, string name) : base(owner, name, HttpContext.Current)
+        {
+            this.owner = owner;
+            _ = SelectParameters;
+        }
 
         static string Join(IDictionary values, string format, string separator) =>
             string.Join(separator, values.Keys.Cast<string>().Select(key => string.Format(format, key)));

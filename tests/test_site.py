@@ -60,9 +60,10 @@ def test_register_list_shows_store_and_password_mode_names():
     assert re.search(r"<td>01</td><td><span[^>]*>台北店</span></td>.*<span[^>]*>輸入密碼</span>", rows(page)[index(page, "01")], re.S)
 
 
-def test_store_user_sees_only_his_store():
-    page = sign_in("taipei")[1].text
-    assert len(rows(page)) == 2 and "台中店" not in "".join(rows(page))
+def test_store_user_sees_and_chooses_only_his_store():
+    session, response = sign_in("taipei")
+    page = click(session, response.text, "edit:-2")
+    assert len(rows(page)) == 2 and "台中店" not in "".join(rows(page)) + re.search(r"cbNO_STORE.*?</select>", page, re.S)[0]
 
 
 def test_add_register_stores_it_with_its_pos_key_and_a_log_row():

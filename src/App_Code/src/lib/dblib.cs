@@ -14,7 +14,7 @@ namespace dblib
     // 資料庫: web.config 的連線 "dbo"
     public class db
     {
-        // 執行 sql, 參數為 @p0, @p1, ...; 傳回第一列第一欄, 無則 null
+        // 參數為 @p0, @p1, ...; 傳回第一列第一欄或 null
         public static object Execute(string sql, params object[] args)
         {
             ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["dbo"];

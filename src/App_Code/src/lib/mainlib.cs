@@ -12,13 +12,11 @@ namespace mainlib
             return value == null || value == DBNull.Value ? "" : value.ToString();
         }
 
-        // 0: 無此選單權限
         public int CheckUserMenu(string user_id, string menu_id)
         {
             return Convert.ToInt32(db.Execute("select count(*) from SYS_usermenu where USER_ID = @p0 and MENU_ID = @p1", user_id, menu_id));
         }
 
-        // "": 全部店別
         public string GetUserNO_STORE(string user_id)
         {
             return ISDBNULLT(db.Execute("select NO_STORE from SYS_user where USER_ID = @p0", user_id));
