@@ -26,6 +26,7 @@ def sign_in(user):
 
 def click(session, page, argument, target="ASPxGridView1", **values):
     # Follows a grid's link; values are what the user put in its edit row.
+    assert argument.startswith("filter") or "'%s','%s'" % (target, argument) in page
     values = {target + "$edit$" + name: value for name, value in values.items()}
     return session.post(PAGE, data=dict(fields(page), __EVENTTARGET=target, __EVENTARGUMENT=argument, **values)).text
 
