@@ -221,9 +221,8 @@ public class ASPxGridView : Control, INamingContainer, IPostBackEventHandler
             Update();
         else if (command == "delete")
         {
-            FocusedRowIndex = index;
             View().Delete(Keys(index), null, (affected, exception) => false);
-            RowDeleted?.Invoke(this, new ASPxDataDeletedEventArgs());
+            RowDeleted?.Invoke(this, new ASPxDataDeletedEventArgs { Values = rows[index] });
         }
         else if (command == "detail")
         {
@@ -244,7 +243,7 @@ public class ASPxGridView : Control, INamingContainer, IPostBackEventHandler
         OrderedDictionary values = new();
         foreach (GridViewDataColumn column in DataColumns)
             if (column.EditItemTemplate == null)
-                values[column.FieldName] = ((ASPxTextBox)edit.FindControl(column.FieldName)).Text;
+                values[column.FieldName] = ((ASPxTextBox)edit.FindControl(column.FieldName)).Text is { Length: > 0 } text ? text : null;
             else
                 foreach (DictionaryEntry value in column.EditItemTemplate.ExtractValues(edit.Cells[column]))
                     values[value.Key] = value.Value;

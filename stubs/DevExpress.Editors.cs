@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Data;
 using System.Drawing;
 using System.Web.UI.WebControls;
 using DevExpress.Web.ASPxGridView;
@@ -84,7 +85,7 @@ namespace DevExpress.Web.Data
 
     public class ASPxDataUpdatingEventArgs : ASPxDataEventArgs { }
 
-    public class ASPxDataDeletedEventArgs : EventArgs { }
+    public class ASPxDataDeletedEventArgs : EventArgs { public DataRowView Values; }
 
     public class ASPxDataValidationEventArgs : ASPxDataEventArgs
     {

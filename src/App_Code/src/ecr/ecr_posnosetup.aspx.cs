@@ -206,7 +206,7 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
 
         if (ASPxGridView1.IsNewRowEditing)
         {
-            if (cmainfunc.CheckEcrNoNew(e.NewValues["ECR_NO"].ToString(), e.NewValues["ECR_FLOOR"].ToString()) > 0)
+            if (cmainfunc.CheckEcrNoNew(cmainfunc.ISDBNULLT(e.NewValues["ECR_NO"]), cmainfunc.ISDBNULLT(e.NewValues["ECR_FLOOR"])) > 0)
             {
                 AddError(e.Errors, ASPxGridView1.Columns["ECR_NO"], "該店機號已經存在");
                 str = str + "(機號)";
@@ -312,8 +312,8 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
         if (grid1 != null)
         {
             int nret = -1;
-            string jsondata = "(DELETE," + grid1.GetRowValues(grid1.FocusedRowIndex, "ECR_NO").ToString() + "," + Session["LoginUserName"].ToString() + ")";
-            nret = cmainfunc.SETPOSKEY("DELETE", "", grid1.GetRowValues(grid1.FocusedRowIndex, "ECR_FLOOR").ToString(), grid1.GetRowValues(grid1.FocusedRowIndex, "ECR_NO").ToString(), Session["LoginUserName"].ToString());
+            string jsondata = "(DELETE," + e.Values["ECR_NO"].ToString() + "," + Session["LoginUserName"].ToString() + ")";
+            nret = cmainfunc.SETPOSKEY("DELETE", "", e.Values["ECR_FLOOR"].ToString(), e.Values["ECR_NO"].ToString(), Session["LoginUserName"].ToString());
             cmainfunc.SystemStatusRecord(Request.QueryString["Sel"].ToString(), "ASPxGridView1_RowDeleted : " + nret.ToString() + " " + jsondata);
         }
     }
