@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using System.Web.Security;
 using DevExpress.Web.Data;
 using DevExpress.Web.ASPxEditors;
 using DevExpress.Web.ASPxTabControl;
@@ -193,8 +192,8 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
         }
 
 
-        if (cmainfunc.ISDBNULLT(e.NewValues["ECR_OPER"]).ToString() == "專櫃自收銀" ||
-            cmainfunc.ISDBNULLT(e.NewValues["ECR_OPER"]).ToString() == "美食餐廳")
+        if (cmainfunc.ISDBNULLT(e.NewValues["ECR_OPER"]) == "專櫃自收銀" ||
+            cmainfunc.ISDBNULLT(e.NewValues["ECR_OPER"]) == "美食餐廳")
         {
             if (cmainfunc.ISDBNULLT(e.NewValues["VNDRNO"]).Length == 0)
             {
@@ -240,8 +239,6 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
     //新增一筆記錄前
     protected void ASPxGridView1_RowInserting(object sender, ASPxDataInsertingEventArgs e)
     {
-        mainfunc cmainfunc = new mainfunc();
-
         e.NewValues["MsgId"] = Guid.NewGuid().ToString().ToUpper();
 
         e.NewValues["ECR_OPER"] = "公共台";
@@ -287,7 +284,7 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
         GridViewDataColumn column = (GridViewDataColumn)grid1.Columns["ECR_FLOOR"];
         ASPxComboBox cb_store = grid1.FindEditRowCellTemplateControl(column, "cbNO_STORE") as ASPxComboBox;
         cb_store.SelectedIndex = 0;
-        e.NewValues["ECR_FLOOR"] = ((ListEditItem)cb_store.SelectedItem).Value.ToString();
+        e.NewValues["ECR_FLOOR"] = cb_store.SelectedItem.Value.ToString();
         
     }
 
@@ -295,10 +292,9 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
     protected void ASPxGridView1_RowInserted(object sender, ASPxDataInsertedEventArgs e)
     {
         mainfunc cmainfunc = new mainfunc();
-        int nret = -1;
         String jsondata = "(INSERT,," + e.NewValues["ECR_FLOOR"].ToString() + "," + e.NewValues["ECR_NO"].ToString() + "," + Session["LoginUserName"].ToString() + ")";
         
-        nret = cmainfunc.SETPOSKEY("INSERT", "", e.NewValues["ECR_FLOOR"].ToString(), e.NewValues["ECR_NO"].ToString(), Session["LoginUserName"].ToString());
+        int nret = cmainfunc.SETPOSKEY("INSERT", "", e.NewValues["ECR_FLOOR"].ToString(), e.NewValues["ECR_NO"].ToString(), Session["LoginUserName"].ToString());
         cmainfunc.SystemStatusRecord(Request.QueryString["Sel"].ToString(), "ASPxGridView1_RowInserted : " + nret.ToString() + " " + jsondata);
         
     }
@@ -311,9 +307,8 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
         ASPxGridView grid1 = this.FindControl<ASPxGridView>("ASPxGridView1");
         if (grid1 != null)
         {
-            int nret = -1;
             string jsondata = "(DELETE," + e.Values["ECR_NO"].ToString() + "," + Session["LoginUserName"].ToString() + ")";
-            nret = cmainfunc.SETPOSKEY("DELETE", "", e.Values["ECR_FLOOR"].ToString(), e.Values["ECR_NO"].ToString(), Session["LoginUserName"].ToString());
+            int nret = cmainfunc.SETPOSKEY("DELETE", "", e.Values["ECR_FLOOR"].ToString(), e.Values["ECR_NO"].ToString(), Session["LoginUserName"].ToString());
             cmainfunc.SystemStatusRecord(Request.QueryString["Sel"].ToString(), "ASPxGridView1_RowDeleted : " + nret.ToString() + " " + jsondata);
         }
     }
@@ -361,7 +356,7 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
         ASPxGridView grid1 = sender as ASPxGridView;
         GridViewDataColumn column = (GridViewDataColumn)grid1.Columns["ECR_FLOOR"];
         ASPxComboBox cb_store = grid1.FindEditRowCellTemplateControl(column, "cbNO_STORE") as ASPxComboBox;
-        e.NewValues["ECR_FLOOR"] = ((ListEditItem)cb_store.SelectedItem).Value.ToString();
+        e.NewValues["ECR_FLOOR"] = cb_store.SelectedItem.Value.ToString();
     }
 
 
@@ -486,7 +481,7 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
         {
             try
             {
-                Int32 i = Convert.ToInt32(e.NewValues["PRNPAGES"].ToString());
+                Convert.ToInt32(e.NewValues["PRNPAGES"].ToString());
             }
             catch (Exception ex)
             {
@@ -541,10 +536,9 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
             e.AddShowAll();
             // Add custom items.
 
-            DataView dataView = new DataView();
             SqlDataSource1.SelectCommand = "select NO_STORE,NM_STORE from dbo.POS_storedat order by NO_STORE";
             SqlDataSource1.SelectParameters.Clear();
-            dataView = (DataView)SqlDataSource1.Select(DataSourceSelectArguments.Empty);
+            DataView dataView = (DataView)SqlDataSource1.Select(DataSourceSelectArguments.Empty);
 
             if (dataView.Count > 0)
             {
