@@ -472,7 +472,7 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
         {
             if (grid1 != null)
             {
-                AddError2(e.Errors, grid1.Columns["PRNPAGES"], "請輸入列印份數");
+                AddError(e.Errors, grid1.Columns["PRNPAGES"], "請輸入列印份數");
                 str = str + "(列印份數)";
                 isError = true;
             }
@@ -487,7 +487,7 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
             {
                 if (grid1 != null)
                 {
-                    AddError2(e.Errors, grid1.Columns["PRNPAGES"], "請輸入列印份數");
+                    AddError(e.Errors, grid1.Columns["PRNPAGES"], "請輸入列印份數");
                     str = str + "(" + ex.ToString() + ")";
                     isError = true;
                 }
@@ -510,11 +510,6 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
         return;
     }
 
-    void AddError2(Dictionary<GridViewColumn, string> errors, GridViewColumn column, string errorText)
-    {
-        if (errors.ContainsKey(column)) return;
-        errors[column] = errorText;
-    } 
     #endregion
 
     protected void ASPxGridView1_HtmlRowCreated(object sender, ASPxGridViewTableRowEventArgs e)
