@@ -22,14 +22,14 @@ using dblib;
 public partial class ECR_PosNoSetup : System.Web.UI.Page
 {
 
-    private int COSNT_SUCCEED = 0;
-    private int COSNT_FAILURE = 1;
+    private int CONST_SUCCEED = 0;
+    private int CONST_FAILURE = 1;
 
-    private string COSNT_L1 = "1";
-    private string COSNT_L2 = "2";
-    private string COSNT_L3 = "3";
+    private string CONST_L1 = "1";
+    private string CONST_L2 = "2";
+    private string CONST_L3 = "3";
 
-    private short COSNT_ECR_PW = 1;
+    private short CONST_ECR_PW = 1;
 
     #region 事件
     // 屬性
@@ -244,7 +244,7 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
         e.NewValues["ECR_OPER"] = "公共台";
         e.NewValues["ECR_VER"] = "";
         e.NewValues["ECR_IP"] = "";
-        e.NewValues["ECR_PW"] = COSNT_ECR_PW;
+        e.NewValues["ECR_PW"] = CONST_ECR_PW;
         e.NewValues["VNDRNO"] = "";
         e.NewValues["VNDRNAME"] = "";
         e.NewValues["VNDRNO_SUB"] = "";
@@ -269,7 +269,7 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
         e.NewValues["ECR_MEMO"] = "";
         e.NewValues["ECR_VER"] = "";
         e.NewValues["ECR_IP"] = "";
-        e.NewValues["ECR_PW"] = COSNT_ECR_PW;
+        e.NewValues["ECR_PW"] = CONST_ECR_PW;
         e.NewValues["VNDRNO"] = "";
         e.NewValues["VNDRNAME"] = "";
         e.NewValues["VNDRNO_SUB"] = "";
@@ -328,13 +328,13 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
             {
                 ASPxLabel labNO_STORE = grid.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labNO_STORE") as ASPxLabel;
 
-                cPOS_NM_STORE fbscPOS_NM_STORE = new cPOS_NM_STORE();
-                fbscPOS_NM_STORE.MsgId = "";
-                fbscPOS_NM_STORE.NO_STORE = cmainfunc.ISDBNULLT(e.CellValue.ToString());
-                fbscPOS_NM_STORE.NM_STORE = "";
-                fbscPOS_NM_STORE.KEY_TEXT = "";
-                fbscPOS_NM_STORE = cmainfunc.GetPOS_NM_STORE(fbscPOS_NM_STORE);
-                labNO_STORE.Text = fbscPOS_NM_STORE.NM_STORE;
+                cPOS_NM_STORE store = new cPOS_NM_STORE();
+                store.MsgId = "";
+                store.NO_STORE = cmainfunc.ISDBNULLT(e.CellValue.ToString());
+                store.NM_STORE = "";
+                store.KEY_TEXT = "";
+                store = cmainfunc.GetPOS_NM_STORE(store);
+                labNO_STORE.Text = store.NM_STORE;
                 
                 
             }
@@ -342,8 +342,8 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
             if (e.DataColumn.FieldName == "ECR_PW")
             {
                 ASPxLabel labECR_PW = grid.FindRowCellTemplateControl(e.VisibleIndex, e.DataColumn, "labECR_PW") as ASPxLabel;
-                Int32 nRow = Convert.ToInt32(e.CellValue.ToString());
-                labECR_PW.Text = cmainfunc.GetSYS_PASSWDOPER(nRow.ToString());
+                Int32 ecr_pw = Convert.ToInt32(e.CellValue.ToString());
+                labECR_PW.Text = cmainfunc.GetSYS_PASSWDOPER(ecr_pw.ToString());
             }
         }
 
@@ -460,19 +460,19 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
         Boolean isError = false;
         string str = "";
 
-        ASPxGridView grid1 = null;
-        ASPxGridView grid = this.FindControl<ASPxGridView>("ASPxGridView1");
-        if (grid != null)
+        ASPxGridView grid2 = null;
+        ASPxGridView grid1 = this.FindControl<ASPxGridView>("ASPxGridView1");
+        if (grid1 != null)
         {
-            grid1 = FindControl<ASPxGridView>(grid, "ASPxGridView2");
+            grid2 = FindControl<ASPxGridView>(grid1, "ASPxGridView2");
         }
 
 
         if (cmainfunc.ISDBNULLT(e.NewValues["PRNPAGES"]).Length == 0)
         {
-            if (grid1 != null)
+            if (grid2 != null)
             {
-                AddError(e.Errors, grid1.Columns["PRNPAGES"], "請輸入列印份數");
+                AddError(e.Errors, grid2.Columns["PRNPAGES"], "請輸入列印份數");
                 str = str + "(列印份數)";
                 isError = true;
             }
@@ -485,9 +485,9 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
             }
             catch (Exception ex)
             {
-                if (grid1 != null)
+                if (grid2 != null)
                 {
-                    AddError(e.Errors, grid1.Columns["PRNPAGES"], "請輸入列印份數");
+                    AddError(e.Errors, grid2.Columns["PRNPAGES"], "請輸入列印份數");
                     str = str + "(" + ex.ToString() + ")";
                     isError = true;
                 }
@@ -497,7 +497,7 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
 
         if (isError)
         {
-            if (grid1.IsNewRowEditing)
+            if (grid2.IsNewRowEditing)
             {
                 e.RowError = "新增錯誤" + str;
             }
@@ -538,22 +538,22 @@ public partial class ECR_PosNoSetup : System.Web.UI.Page
             if (dataView.Count > 0)
             {
                 DataTable dataTable = dataView.ToTable();
-                string column1 = string.Empty;
-                string column2 = string.Empty;
+                string no_store = string.Empty;
+                string nm_store = string.Empty;
                 foreach (DataRow row in dataTable.Rows)
                 {
                     foreach (DataColumn column in dataTable.Columns)
                     {
                         if (column.ColumnName == "NO_STORE")
                         {
-                            column1 = row[column].ToString();
+                            no_store = row[column].ToString();
                         }
                         else if (column.ColumnName == "NM_STORE")
                         {
-                            column2 = row[column].ToString();
+                            nm_store = row[column].ToString();
                         }
                     }
-                    e.AddValue(String.Format("{0}-{1}",column1,column2), "", String.Format("[ECR_FLOOR] = '{0}'", column1));
+                    e.AddValue(String.Format("{0}-{1}",no_store,nm_store), "", String.Format("[ECR_FLOOR] = '{0}'", no_store));
                 }
             }
         }
